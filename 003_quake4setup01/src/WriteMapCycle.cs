@@ -357,6 +357,7 @@ namespace quake4setup01
 
 		private void writenew()
 		{
+			Directory.CreateDirectory("mapcycles");
 			writer = File.CreateText(fileName);
 
 			foreach (string line in mapcycle)

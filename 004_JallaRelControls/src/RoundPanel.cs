@@ -249,7 +249,7 @@ namespace JallaRel.Controls {
             g.SmoothingMode = SysP.Drawing2D.SmoothingMode.AntiAlias;
             // The path runs to Width - 1 and Height - 1 so the one-pixel border falls inside the
             // client area and is not clipped on the right and bottom edges.
-            SysP.Drawing2D.GraphicsPath path = createRoundedRectanglePath(0, 0, Width - 1, Height - 1, this.roundness);
+            SysP.Drawing2D.GraphicsPath path = JallaRel.Drawing.Paths.CreateRoundedRectanglePath(0, 0, Width - 1, Height - 1, this.roundness);
             // The gradient brush needs a rectangle with a nonzero width and height, so the fill is
             // skipped for tiny sizes; the border is still drawn.
             if (this.Width > 1 && this.Height > 1) {

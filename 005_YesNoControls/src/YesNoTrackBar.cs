@@ -271,9 +271,7 @@ namespace YesNoControls
 			{
 				// swap the Width and Height properties
 				// when the bar needs to be inverted
-				if (barOrientation==Orientations.Horizontal) 
-					Size=new Size(Size.Height,Size.Width);
-				else
+				if (barOrientation!=value) 
 					Size=new Size(Size.Height,Size.Width);
 				// This is stored before MaximumValueSide is corrected, because that setter checks
 				// against the current orientation and would reject Top or Bottom while the bar is
@@ -557,6 +555,7 @@ namespace YesNoControls
                     // A click whose clamped offset is zero raises nothing.
                     if (ptroffset != 0)
                     {
+                        trackerValue = TrackerValue();
                         OnScroll();
                         OnValueChanged();
                     }
@@ -601,15 +600,6 @@ namespace YesNoControls
                                         Offsetvalue = p.Y - trackRect.Y - mousestartPos;
 
                                     trackRect.Offset(0, Offsetvalue);
-
-                                    // Vertical drags turn the tracker's top edge into a value,
-                                    // counting from the 1-pixel margin. Example: Height 150,
-                                    // TrackerSize 15, range 0 to 100, tracker Y 67 gives
-                                    // 66*100/133 = 49, because integer division truncates. If
-                                    // Height - trackSize - 2 is zero this division throws. The
-                                    // catch below swallows that, and finally still repaints and,
-                                    // for a nonzero offset, raises the events.
-                                    trackerValue = (trackRect.Y - 1) * ((barMaximum - barMinimum)) / (Height - trackSize - 2);
                                     break;
                                 case Orientations.Horizontal:
                                     // make sure that the trackbar does not go out of horizontal boundries
@@ -623,6 +613,11 @@ namespace YesNoControls
                                     trackRect.Offset(Offsetvalue, 0);
                                     break;
                             }
+
+                            // Value follows the tracker. If the span is zero TrackerValue throws;
+                            // the catch below swallows that, and finally still repaints and, for
+                            // a nonzero offset, raises the events.
+                            trackerValue = TrackerValue();
                         }
                         catch (Exception)
                         {
