@@ -16,6 +16,7 @@ namespace quake4setup01
 		private ArrayList ctf = new ArrayList();
 		// rows deathmatch, team deathmatch, capture the flag; columns time, frag, capture, replay
 		private TextBox[,] defaults = new TextBox[3, 4];
+		private static readonly string[] types = { "Deathmatch", "Team deathmatch", "Capture the flag" };
 
 		private PropertyGrid mapGrid = new PropertyGrid();
 		private ListBox mapList = new ListBox();
@@ -40,7 +41,6 @@ namespace quake4setup01
 			mapList.SetBounds(320, 8, 380, 160);
 			mapPage.Controls.AddRange(new Control[] { mapGrid, addMap, mapList });
 
-			string[] types = { "Deathmatch", "Team deathmatch", "Capture the flag" };
 			string[] limits = { "Time", "Frag", "Capture", "Replay" };
 			for (int col = 0; col < 4; col++)
 			{
@@ -111,17 +111,17 @@ namespace quake4setup01
 			if (map.DM)
 			{
 				dm.Add(map);
-				type = "Deathmatch";
+				type = types[0];
 			}
 			else if (map.TeamDm)
 			{
 				tdm.Add(map);
-				type = "Team deathmatch";
+				type = types[1];
 			}
 			else
 			{
 				ctf.Add(map);
-				type = "Capture the flag";
+				type = types[2];
 			}
 			mapList.Items.Add(type + ": " + map.MapPath + " (time " + map.MapTimeLimit + ", frag " + map.MapFragLimit
 				+ ", capture " + map.MapCaptureLimit + ", replay " + map.MapReplayTimes + ")");
