@@ -16,10 +16,13 @@ namespace Tests
       folder = Path.Combine(root, "data");
       Directory.CreateDirectory(Path.Combine(folder, "a", "b"));
       File.WriteAllText(Path.Combine(folder, "top.txt"), "top file");
+      File.SetAttributes(Path.Combine(folder, "top.txt"), FileAttributes.ReadOnly);
       File.WriteAllBytes(Path.Combine(folder, "a", "mid.bin"), new byte[] { 0, 1, 2, 255, 128 });
       File.WriteAllText(Path.Combine(folder, "a", "b", "deep.txt"), "the deepest file of all");
       string pak = Path.Combine(root, "out.pak");
-      Assert.True(new CPakFile().CreatePak(folder, pak));
+      // top.txt is read-only and open for reading elsewhere: packing only reads it.
+      using (new FileStream(Path.Combine(folder, "top.txt"), FileMode.Open, FileAccess.Read, FileShare.Read))
+        Assert.True(new CPakFile().CreatePak(folder, pak));
       return pak;
     }
 
@@ -31,6 +34,8 @@ namespace Tests
       CPakFile reader = new CPakFile();
       PakHeader hdr;
       ArrayList table;
+      // The archive is open for reading elsewhere: reading it back only reads it.
+      FileStream held = new FileStream(pak, FileMode.Open, FileAccess.Read, FileShare.Read);
       reader.ReadPak(pak, out hdr, out table);
 
       Assert.Equal("C#RWPACK", hdr.Signature);
@@ -45,6 +50,7 @@ namespace Tests
         Assert.Equal(File.ReadAllBytes(files[i]), (byte[])data[i]);
         Assert.Equal(File.ReadAllBytes(files[i]), reader.RetrieveEntry(pak, entry));
       }
+      held.Close();
     }
 
     [Fact]

@@ -107,7 +107,7 @@ namespace PAKLib
       {
         infos = info.GetDirectories();
         foreach (DirectoryInfo dir in infos)
-          NewFTEntry(dir, dirname + "\\" + dir.Name + "\\");
+          NewFTEntry(dir, dirname + dir.Name + "\\");
       }
     }
 
@@ -128,8 +128,8 @@ namespace PAKLib
       pvHeader.CypherValue = rnd.Next() % 256;
       pvHeader.UniqueID = Guid.NewGuid().ToString();
       DirectoryInfo info = new DirectoryInfo(pvFolderPath);
-      // Appends to the existing table, so calling CreatePak twice on one instance lists files
-      // twice.
+      // The table is emptied first, so calling CreatePak again on one instance lists each file once.
+      pvFileTable.Clear();
       NewFTEntry(info, string.Empty);
       pvHeader.NumFTEntries = pvFileTable.Count;
       return true;
@@ -266,13 +266,20 @@ namespace PAKLib
     /// <param name="ft">FileTableEntry to write</param>
     private void WriteFTEntryData(ref FileStream fs, FileTableEntry ft)
     {      
-      // The name already starts with a backslash in subfolders, giving a doubled separator in the
-      // path.
-      FileStream fsr = new FileStream(pvFolderPath + "\\" + ft.FileName, FileMode.Open);
-      Byte[] buff = new byte[fsr.Length];
-      // A single Read may return fewer bytes than asked; the return value is not checked.
-      fsr.Read(buff, 0, buff.Length);
-      fsr.Close();
+      // Names in subfolders are relative, such as a\b.txt. The file is opened for reading only,
+      // so read-only files can be packed, and closed even if reading it throws.
+      FileStream fsr = new FileStream(pvFolderPath + "\\" + ft.FileName, FileMode.Open, FileAccess.Read);
+      Byte[] buff;
+      try
+      {
+        buff = new byte[fsr.Length];
+        // A single Read may return fewer bytes than asked; the return value is not checked.
+        fsr.Read(buff, 0, buff.Length);
+      }
+      finally
+      {
+        fsr.Close();
+      }
       fsr = null;
       fs.Write(buff, 0, buff.Length);
     }
@@ -395,7 +402,7 @@ namespace PAKLib
 
     public byte[] RetrieveEntry(string Path, FileTableEntry entry)
     {
-      FileStream fs = new FileStream(Path, FileMode.Open);
+      FileStream fs = new FileStream(Path, FileMode.Open, FileAccess.Read);
       // Checked before allocating, so a bogus FileSize cannot request an oversized buffer.
       if (!EntryFits(fs, entry))
       {
@@ -413,7 +420,7 @@ namespace PAKLib
     public ArrayList RetrieveEntries(string Path, ArrayList entrylist)
     {
       ArrayList retVal = new ArrayList();
-      FileStream fs = new FileStream(Path, FileMode.Open);
+      FileStream fs = new FileStream(Path, FileMode.Open, FileAccess.Read);
       
       // One stream serves every entry; results come back as byte arrays in input order. An entry
       // that fails the check closes the stream and throws, returning nothing.
@@ -441,7 +448,7 @@ namespace PAKLib
       ftd = new ArrayList();
 
       // The stream is closed even if reading the header or table throws.
-      FileStream fs = new FileStream(Path, FileMode.Open);
+      FileStream fs = new FileStream(Path, FileMode.Open, FileAccess.Read);
       try
       {
         ReadHeader(ref fs, ref hdr);
@@ -465,17 +472,22 @@ namespace PAKLib
         //Setup offsets for seeking later
         CalcOffsets();
         
-        // Create overwrites any existing output file; the stream is not closed if a write throws.
+        // Create overwrites any existing output file; the stream is closed even if a write throws.
         FileStream fs = new FileStream(Output, FileMode.Create);
+        try
+        {
+          WriteHeader(ref fs);
 
-        WriteHeader(ref fs);
+          WriteFT(ref fs);
 
-        WriteFT(ref fs);
+          WriteFTEntries(ref fs);
 
-        WriteFTEntries(ref fs);
-
-        fs.Flush();
-        fs.Close();
+          fs.Flush();
+        }
+        finally
+        {
+          fs.Close();
+        }
         fs = null;
         return true;
      

@@ -30,15 +30,14 @@ namespace PAKLib
     public string UniqueID { get { return pvUniqueID; } set { pvUniqueID = value; } }
     public Int64 Reserved { get { return pvReserved; } set { pvReserved = value; } }
     /// <summary>
-    /// Lists every public property by reflection; a null string property throws here because
-    /// ToString is called on each value.
+    /// Lists every public property by reflection; a null string property shows as empty.
     /// </summary>
     public override string ToString()
     {
       var sb = new StringBuilder();
       PropertyInfo[] infos = this.GetType().GetProperties();
       foreach (var info in infos)
-        sb.Append(info.Name + " -> " + info.GetValue(this, null).ToString() + "\r\n");
+        sb.Append(info.Name + " -> " + info.GetValue(this, null) + "\r\n");
       return sb.ToString();
     }
   } // class PakHeader

@@ -290,6 +290,7 @@ namespace JallaRel.Controls {
                 default:
                     break;
             }
+            path.Dispose();
         }
 
         #endregion OnPaint

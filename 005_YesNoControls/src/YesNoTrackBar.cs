@@ -750,7 +750,9 @@ namespace YesNoControls
 			
 			// The whole shape is filled dark first. The two clipped halves then paint over it,
 			// leaving dark only where they do not reach.
-			g.FillRegion(pathbrush,new Region(PaintPath));
+			Region regionpath=new Region(PaintPath);
+			g.FillRegion(pathbrush,regionpath);
+			regionpath.Dispose();
 			pathbrush.Dispose();
 
 			// The halves are cut from the path's bounds and intersected with the path, so the
@@ -800,6 +802,8 @@ namespace YesNoControls
 					gbr.Dispose();
 					break;
 			}
+			regionpath1.Dispose();
+			regionpath2.Dispose();
 		}
 		
 		/// <summary>
@@ -867,6 +871,7 @@ namespace YesNoControls
                         g.DrawPath(paintpen,BorderPath);
                         break;
                 }
+                paintpen.Dispose();
             }
             
             catch(Exception e)
