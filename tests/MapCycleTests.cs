@@ -90,7 +90,7 @@ namespace Tests
 			bot.BotRailColor = "1 0 0";
 			bot.BotRailGunPriority = 9;
 			bot.BotGauntletPriority = 1;
-			bot.Aimccuracy = 4;
+			bot.AimAccuracy = 4;
 
 			string[] block = bot.toString1();
 			Assert.Equal("entityDef bot_sabot_Alpha {", block[0]);

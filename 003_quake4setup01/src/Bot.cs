@@ -46,12 +46,12 @@ namespace quake4setup01
         private int botLightningGunPriority;
         private int botDMGPriority;
 
-        private int aimccuracy;
+        private int aimAccuracy;
 
-        public int Aimccuracy
+        public int AimAccuracy
         {
-            get { return aimccuracy; }
-            set { aimccuracy = value; }
+            get { return aimAccuracy; }
+            set { aimAccuracy = value; }
         }
         private float aimRate;
 
@@ -151,7 +151,7 @@ namespace quake4setup01
             "\t\"priority_weapon_rocketlauncher\"\t\t\t\t\"" + botRocketLauncherPriority + "\"",
             "\t\"priority_weapon_dmg\"\t\t\t\t\t\t\t\"" + botDMGPriority + "\"",
             " ",
-            "\t\"aim_accuracy\"\t\t\t\t\t\t\t\t\t\"" + aimccuracy + "\"",
+            "\t\"aim_accuracy\"\t\t\t\t\t\t\t\t\t\"" + aimAccuracy + "\"",
             "\t\"aim_rate\"\t\t\t\t\t\t\t\t\t\t\"" + aimRate + "\"",
             "\t\"ui_hitscanTint\"\t\t\t\t\t\t\t\t\t\"" + BotRailColor + "\"",
             "}"};
