@@ -12,7 +12,7 @@ namespace quake4setup01
 	public class WriteMapCycle
 	{
 		private string fileName;
-		private string fileName1;
+		private string collectionFileName;
 
 		private ArrayList dm = new ArrayList();
 		private ArrayList tdm = new ArrayList();
@@ -22,10 +22,10 @@ namespace quake4setup01
 		private int[] ctfdef;
 
 		private ArrayList mapcycle = new ArrayList();
-		private int time = new int();
-		private int frag = new int();
-		private int capture = new int();
-		private int replay = new int();
+		private int time;
+		private int frag;
+		private int capture;
+		private int replay;
 
 		private StreamReader reader = null;
 		private StreamWriter writer = null;
@@ -50,7 +50,7 @@ namespace quake4setup01
 			ctfdef = ctfDefaults;
 
 			fileName = "mapcycles/" + filename + ".adv";
-			fileName1 = "mapcycles/" + filename + ".mc";
+			collectionFileName = "mapcycles/" + filename + ".mc";
 			readDefault();
 			writenew();
 		}
@@ -77,7 +77,7 @@ namespace quake4setup01
 							}
 							catch
 							{
-								mapcycle.Add("\t\tstring map" + i + " = \"" + "" + "\";");
+								mapcycle.Add("\t\tstring map" + i + " = \"\";");
 							}
 						}
 						else if (i > 10 && i < 21)
@@ -88,7 +88,7 @@ namespace quake4setup01
 							}
 							catch
 							{
-								mapcycle.Add("\t\tstring map" + i + " = \"" + "" + "\";");
+								mapcycle.Add("\t\tstring map" + i + " = \"\";");
 							}
 						}
 						else if (i > 20)
@@ -99,7 +99,7 @@ namespace quake4setup01
 							}
 							catch
 							{
-								mapcycle.Add("\t\tstring map" + i + " = \"" + "" + "\";");
+								mapcycle.Add("\t\tstring map" + i + " = \"\";");
 							}
 						}
 					}
@@ -371,11 +371,11 @@ namespace quake4setup01
 
 			private void writearraylist()
 			{
-				mycollection y = new mycollection(dm, ctf, tdm, dmdef, tdmdef, ctfdef);			
+				mycollection collection = new mycollection(dm, ctf, tdm, dmdef, tdmdef, ctfdef);			
 
-			Stream MyFileStream = File.Create(fileName1);
+			Stream MyFileStream = File.Create(collectionFileName);
 			BinaryFormatter myBinaryFormat = new BinaryFormatter();
-			myBinaryFormat.Serialize(MyFileStream,y);
+			myBinaryFormat.Serialize(MyFileStream,collection);
 			MyFileStream.Close();
 			}
 	}
