@@ -34,11 +34,9 @@ namespace PAKLib
     /// <param name="Offset"></param>
     /// <param name="Entry"></param>
     /// <returns>New Offset</returns>
-    private Int64 CalcOffset(Int64 pvOffset, FileTableEntry Entry)
+    private Int64 CalcOffset(Int64 Offset, FileTableEntry Entry)
     {
-      Int64 Offset = pvOffset;
-      Offset += Entry.FileSize;
-      return Offset;
+      return Offset + Entry.FileSize;
     }
 
     /// <summary>
@@ -124,7 +122,7 @@ namespace PAKLib
       pvHeader.Version = "1.0";
       // The cypher settings are only recorded in the header; nothing shown applies them to the
       // stored data.
-      pvHeader.CypherAddition = (rnd.Next() % 2 == 1) ? true : false;
+      pvHeader.CypherAddition = rnd.Next() % 2 == 1;
       pvHeader.CypherValue = rnd.Next() % 256;
       pvHeader.UniqueID = Guid.NewGuid().ToString();
       DirectoryInfo info = new DirectoryInfo(pvFolderPath);
@@ -239,7 +237,7 @@ namespace PAKLib
       WriteString(ref fs, pvHeader.Signature);
       WriteString(ref fs, pvHeader.Version);
       // NumFTEntries is written as eight bytes.
-      WriteLong(ref fs, (Int64)pvHeader.NumFTEntries);
+      WriteLong(ref fs, pvHeader.NumFTEntries);
       WriteBool(ref fs, pvHeader.CypherAddition);
       // Uses the int overload, so CypherValue takes four bytes.
       WriteLong(ref fs, pvHeader.CypherValue);
