@@ -162,9 +162,9 @@ namespace JallaRel.Controls {
             // ever holds one control's children at a time.
             HideControls();
             System.Windows.Forms.Control.ControlCollection Ctrls = childControl.Controls;
-            int NumPtrs = Ctrls.Count;
+            int CtrlCount = Ctrls.Count;
             this.SuspendLayout();
-            for (int i = 0; i < NumPtrs; ++i) {
+            for (int i = 0; i < CtrlCount; ++i) {
                 // Each Add moves Ctrls[0] out of childControl's collection, so index 0 is always
                 // the next control; the count is read once before the loop because Ctrls.Count
                 // shrinks on every move.
